@@ -65,6 +65,7 @@ public class BtnManager : MonoBehaviour {
 			AvatarBank.faceId = 1;
 		}
 		GameStatus.saveCurrentChoose ();
+		AIBank.loadAI (AvatarBank.faceId);
 	}
 	public void openTheShop(int shopType){
 		if(shopType == 1){

@@ -795,6 +795,7 @@ public class GameStatus  {
 		}else{
 			//do nothing
 		}
+		mainMatrix.regenerateChildMatrixTotal();
 		playSound(3);
 	}
 

@@ -34,6 +34,7 @@ public class MainGame : MonoBehaviour {
         StartCoroutine(LoadOutside());
 
         GameStatus.loadCurrentChoose();
+        AvatarBank.loadCollectState();
         AIBank.loadAI(AvatarBank.faceId);
 
     }
@@ -146,7 +147,7 @@ public class MainGame : MonoBehaviour {
                 {
                     if (Input.mousePosition.y > 350 && Input.mousePosition.y < 590 && Input.mousePosition.x > 110 && Input.mousePosition.x < 590) { GameStatus.startPVP(); }
                     else if (Input.mousePosition.y > 350 && Input.mousePosition.y < 590 && Input.mousePosition.x > 690 && Input.mousePosition.x < 1170) { GameStatus.startPVE(); }
-                    else if (Input.mousePosition.y > 50 && Input.mousePosition.y < 290 && Input.mousePosition.x > 110 && Input.mousePosition.x < 590) { }
+                    else if (Input.mousePosition.y > 50 && Input.mousePosition.y < 290 && Input.mousePosition.x > 110 && Input.mousePosition.x < 590) { GameStatus.currentSceneState = sceneState.lanGamePrepare; }
                     else if (Input.mousePosition.y > 50 && Input.mousePosition.y < 290 && Input.mousePosition.x > 690 && Input.mousePosition.x < 1170) { GameStatus.startCVC(); }
                     else if ((Input.mousePosition.x >= 1180 && Input.mousePosition.y >= 270 && Input.mousePosition.y <= 390)
                         || (Input.mousePosition.x >= 960 && Input.mousePosition.y >= 640)) { GameStatus.currentSceneState = sceneState.help; }

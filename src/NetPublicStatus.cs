@@ -23,6 +23,11 @@ public class NetPublicStatus : NetworkBehaviour
 	[SyncVar] public string guestWords= string.Empty;
 	[SyncVar] public int hostEmotion;
 	[SyncVar] public string hostWords = string.Empty;
+	[SyncVar] public int guestLevel;
+	[SyncVar] public int guestCp;
+	[SyncVar] public int guestRank;
+	[SyncVar] public string guestName = string.Empty;
+	[SyncVar] public int guestFaceId;
 
 	public GUIStyle font1 = new GUIStyle();
 
@@ -57,6 +62,7 @@ public class NetPublicStatus : NetworkBehaviour
 				{
 					if (clientGetStartAction == 1)
 					{
+						CmdUploadGuestInfo(AIBank.AI [AvatarBank.faceId - 1].Level, AIBank.AI [AvatarBank.faceId - 1].ChessPoint, AIBank.AI [AvatarBank.faceId - 1].Rank, SentenceBank.pack.sentences[AvatarBank.CurrentSkinNameKey].ToString(), AvatarBank.faceId);
 						GameStatus.prepareLanGame();
 					}
 
@@ -87,6 +93,8 @@ public class NetPublicStatus : NetworkBehaviour
 					//If host got client's info
 					GameStatus.clientGetStartAction = 0; //Reset clientGetStartAction
 					clientGetStartAction = 1;
+					if (guestFaceId == 0) break;
+					GameStatus.currentEnemyInfo = new enemyInfo (GameStatus.currentBundleVersion, 2, guestLevel, guestCp, guestRank, guestName, guestFaceId, robotEmotion.normal, string.Empty);
 					bundleVersion = GameStatus.currentBundleVersion;
 					lanRoleType = 1;
 					level = AIBank.AI [AvatarBank.faceId - 1].Level;
@@ -409,6 +417,16 @@ public class NetPublicStatus : NetworkBehaviour
 	{
 		guestEmotion = emotion1;
 		guestWords = enemyWords1;
+	}
+
+	[Command]
+	public void CmdUploadGuestInfo (int level1, int cp1, int rank1, string name1, int faceId1)
+	{
+		guestLevel = level1;
+		guestCp = cp1;
+		guestRank = rank1;
+		guestName = name1;
+		guestFaceId = faceId1;
 	}
 
 	[Command]

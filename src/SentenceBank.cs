@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+using System.Xml;
+
+// the language pack: one element a sentence, named by its key
+public class SentenceBank {
+	public static SentenceBank pack = new SentenceBank();
+	public Dictionary<string,string> sentences = new Dictionary<string,string>();
+
+	public static void init(){
+		pack = new SentenceBank();
+	}
+
+	public static void loadFromXml(string xmlStr){
+		XmlDocument xx = new XmlDocument();
+		xx.LoadXml(xmlStr);
+		foreach(XmlNode node in xx.DocumentElement.ChildNodes){
+			if(node is XmlElement){
+				pack.sentences[node.Name] = node.InnerText;
+			}
+		}
+	}
+}
