@@ -101,7 +101,7 @@ public class Host
 			sb.AppendLine();
 			sb.AppendLine(GameStatus.hasDecidedTheWinner ? "winner: player " + GameStatus.winner : "turn: player " + (GameStatus.isPlayer1Turn ? 1 : 2));
 		}
-		if (GameStatus.CurrentMatchType != GameMatchType.PVP && GameStatus.aiWords != "" && state != sceneState.battleMenu)
+		if (matchOn ? GameStatus.CurrentMatchType != GameMatchType.PVP : state == sceneState.lostConnection)
 			sb.AppendLine("robot (" + GameStatus.currentAIEmotion + "): " + GameStatus.aiWords.Replace("\n", ""));
 		foreach (GameObject go in Engine.Objects)
 		{

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.Encodings.Web;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -57,7 +58,7 @@ namespace UnityEngine
 		public static void SetString(string key, string value)
 		{
 			Prefs[key] = value;
-			File.WriteAllText(Path, JsonSerializer.Serialize(Prefs));
+			File.WriteAllText(Path, JsonSerializer.Serialize(Prefs, new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
 		}
 	}
 
