@@ -75,9 +75,16 @@ public class StartTests
 		host.run("button exit");
 		Assert.Equal(sceneState.robotHome, GameStatus.currentSceneState);
 
-		Game.start(samePrefs: true);
-		Assert.Equal(2, AvatarBank.faceId);
+		AIBank.AI[1].exp = 7;
+		AIBank.saveAI(2);
+		host.run("button changeHero");
+
+		host = Game.start(samePrefs: true);
+		Assert.Equal(1, AvatarBank.faceId);
 		Assert.True(AvatarBank.hasGetSkin[3]);
-		Assert.Equal("【幻月】", SentenceBank.pack.sentences[AvatarBank.CurrentSkinNameKey] is string s ? "【" + s + "】" : null);
+		host.run("button changeHero");
+		Assert.Equal(7, AIBank.AI[1].exp);
+		Game.start(samePrefs: true);
+		Assert.Equal("幻月", SentenceBank.pack.sentences[AvatarBank.CurrentSkinNameKey]);
 	}
 }

@@ -112,7 +112,7 @@ namespace UnityEngine
 		internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static List<Routine> routines = new List<Routine>();
 		public static List<string> log = new List<string>();
-		public static int frameCount;
+		internal static int frameCount;
 
 		internal class Routine
 		{

@@ -96,7 +96,7 @@ namespace UnityEngine.Networking
 			{
 				TcpClient c = new TcpClient();
 				try { await c.ConnectAsync(networkAddress, networkPort); events.Enqueue(() => connected(c, false)); }
-				catch (Exception e) { Debug.Log(e.Message); events.Enqueue(() => OnClientDisconnect(null)); }
+				catch (Exception e) { events.Enqueue(() => { Debug.Log(e.Message); OnClientDisconnect(null); }); }
 			});
 		}
 
