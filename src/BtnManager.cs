@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 public class BtnManager : MonoBehaviour {
@@ -54,9 +55,11 @@ public class BtnManager : MonoBehaviour {
 			startAIThink();
 		}
 	}
+	IEnumerator aiThink;
 	public void startAIThink(){
-		StopCoroutine(GameStatus.checkAICD ());
-		StartCoroutine (GameStatus.checkAICD ());
+		if(aiThink!=null) StopCoroutine(aiThink);
+		aiThink=GameStatus.checkAICD ();
+		StartCoroutine (aiThink);
 	}
 	public void changeHero(){
 		if (AvatarBank.faceId == 1) {

@@ -448,11 +448,13 @@ public class MainGame : MonoBehaviour {
 
 
     //start AI think.
+    IEnumerator aiThink;
     public void startAIThink()
     {
 
-        StopCoroutine(GameStatus.checkAICD());
-        StartCoroutine(GameStatus.checkAICD());
+        if (aiThink != null) StopCoroutine(aiThink);
+        aiThink = GameStatus.checkAICD();
+        StartCoroutine(aiThink);
     }
 
     //changeBoardSize

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Networking;
@@ -183,7 +184,7 @@ public class NetPublicStatus : NetworkBehaviour
 						}
 					} 
 
-					else if (NetworkClient.active && currentPlayer == 2 && !GameStatus.hasCalledCmd)
+					else if (NetworkClient.active && !NetworkServer.active && currentPlayer == 2 && !GameStatus.hasCalledCmd)
 					{
 						GameStatus.isPlayer1Turn = true;
 						GameStatus.updataCrossLineOnServer(x1, y1, x2, y2);
@@ -381,10 +382,12 @@ public class NetPublicStatus : NetworkBehaviour
 
 	}
 
+	IEnumerator aiThink;
 	public void startAIThink ()
 	{
-		StopCoroutine (GameStatus.checkAICD());
-		StartCoroutine (GameStatus.checkAICD());
+		if (aiThink != null) StopCoroutine (aiThink);
+		aiThink = GameStatus.checkAICD();
+		StartCoroutine (aiThink);
 	}
 
 	void OnGUI()

@@ -87,6 +87,23 @@ public class LanTests
 	}
 
 	[Fact]
+	public void HostWaitsForTheGuestAfterItsMove()
+	{
+		Host host = Game.start();
+		host.scene.lanManager.networkPort = freePort();
+		host.run("key Alpha4");
+		host.run("click 300 150");
+		Assert.Contains("[lanGameWaiting]", host.run("button host"));
+		using TcpClient guest = new TcpClient("localhost", host.scene.lanManager.networkPort);
+		new StreamWriter(guest.GetStream()) { AutoFlush = true }.WriteLine("{\"guestFaceId\":2}");
+		for (int i = 0; i < 3000 && (GameStatus.mainMatrix == null || Game.pieces() == 16); i++) { Thread.Sleep(1); host.frame(); }
+		int left = Game.pieces();
+		host.wait(5);
+		Assert.Equal(left, Game.pieces());
+		Assert.Contains("turn: player 2", host.screen());
+	}
+
+	[Fact]
 	public void GuestThatLosesTheHostGoesToLostConnection()
 	{
 		TcpListener lanHost = new TcpListener(IPAddress.Loopback, 0);

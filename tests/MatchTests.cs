@@ -42,6 +42,7 @@ public class MatchTests
 		Assert.Contains("[letAIFirst button]", screen);
 		Assert.Contains("【紫数学】 | 段位：青铜 | 等级：1 | 棋力：5", screen);
 		host.run("button letAIFirst");
+		host.run("button letAIFirst");
 		host.run("wait 1");
 		Assert.Equal(16, Game.pieces());
 		host.run("wait 1.5");

@@ -81,7 +81,7 @@ namespace UnityEngine.Networking
 		{
 			listener = TcpListener.Create(networkPort);
 			listener.Start();
-			NetworkServer.active = true;
+			NetworkServer.active = NetworkClient.active = true;
 			TcpListener l = listener;
 			Task.Run(async () =>
 			{
@@ -100,7 +100,7 @@ namespace UnityEngine.Networking
 			});
 		}
 
-		public void StopHost() { NetworkServer.active = false; shutdown(); }
+		public void StopHost() { NetworkServer.active = NetworkClient.active = false; shutdown(); }
 		public void StopClient() { NetworkClient.active = false; shutdown(); }
 
 		internal void shutdown()
