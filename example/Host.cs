@@ -60,7 +60,7 @@ public class Host
 				default: return "commands: click X Y | drag C1 R1 C2 R2 | key NAME | button NAME [ARG] | wait SECONDS | quit";
 			}
 		}
-		catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
+		catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is TargetParameterCountException)
 		{
 			return "bad command: " + line;
 		}

@@ -67,6 +67,7 @@ public class StartTests
 	public void HeroAndCollectionKeptAfterRestart()
 	{
 		Host host = Game.start();
+		Assert.Contains("bad command", host.run("button changeHero 1"));
 		host.run("button changeHero");
 		Assert.Equal(2, AvatarBank.faceId);
 		host.run("button openTheShop 1");
