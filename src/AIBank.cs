@@ -79,27 +79,21 @@ public class AIPack {
 		}else{
 			if(enemyRank==Rank-3){
 				score+=1;
-				return;
 			}
 			else if(enemyRank==Rank-2){
 				score+=3;
-				return;
 			}
 			else if(enemyRank==Rank-1){
 				score+=7;
-				return;
 			}
 			else if(enemyRank==Rank){
 				score+=10;
-				return;
 			}
 			else if(enemyRank==Rank+1){
 				score+=15;
-				return;
 			}
 			else if(enemyRank>=Rank+2){
 				score+=20;
-				return;
 			}
 		}
 		AIBank.saveAI(AvatarBank.faceId);
@@ -110,27 +104,21 @@ public class AIPack {
 		}else{
 			if(enemyRank<=Rank-2){
 				score-=20;
-				return;
 			}
 			else if(enemyRank==Rank-1){
 				score-=15;
-				return;
 			}
 			else if(enemyRank==Rank){
 				score-=10;
-				return;
 			}
 			else if(enemyRank==Rank+1){
 				score-=7;
-				return;
 			}
 			else if(enemyRank==Rank+2){
 				score-=3;
-				return;
 			}
 			else if(enemyRank==Rank+3){
 				score-=1;
-				return;
 			}
 
 		}

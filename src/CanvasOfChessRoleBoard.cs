@@ -289,6 +289,7 @@ public class CanvasOfChessRoleBoard : MonoBehaviour
             case GameMatchType.PVP:
                 break;
             case GameMatchType.PVE:
+                Destroy(cardAvatarImage[1].overrideSprite);
                 cardAvatarImage[1].overrideSprite = Sprite.Create(faceTexList[(AvatarBank.faceId - 1) * 7 + (int)GameStatus.currentAIEmotion],
                     new Rect(0.0f, 0.0f, faceTexList[(AvatarBank.faceId - 1) * 7 + (int)GameStatus.currentAIEmotion].width, faceTexList[(AvatarBank.faceId - 1) * 7 + (int)GameStatus.currentAIEmotion].height), new Vector2(0.5f, 0.5f));
 
@@ -304,14 +305,17 @@ public class CanvasOfChessRoleBoard : MonoBehaviour
                 }
                 break;
             case GameMatchType.lan:
+                Destroy(cardAvatarImage[0].overrideSprite);
                 cardAvatarImage[0].overrideSprite = Sprite.Create(faceTexList[(AvatarBank.faceId - 1) * 7 + (int)GameStatus.currentAIEmotion],
                     new Rect(0.0f, 0.0f, faceTexList[(AvatarBank.faceId - 1) * 7 + (int)GameStatus.currentAIEmotion].width, faceTexList[(AvatarBank.faceId - 1) * 7 + (int)GameStatus.currentAIEmotion].height), new Vector2(0.5f, 0.5f));
+                Destroy(cardAvatarImage[1].overrideSprite);
                 cardAvatarImage[1].overrideSprite = Sprite.Create(faceTexList[(GameStatus.currentEnemyInfo.faceId - 1) * 7 + (int)GameStatus.currentEnemyInfo.emotion],
                     new Rect(0.0f, 0.0f, faceTexList[(GameStatus.currentEnemyInfo.faceId - 1) * 7 + (int)GameStatus.currentEnemyInfo.emotion].width, faceTexList[(GameStatus.currentEnemyInfo.faceId - 1) * 7 + (int)GameStatus.currentEnemyInfo.emotion].height), new Vector2(0.5f, 0.5f));
                 btnCrossRT.localPosition = new Vector3(1680f, -139f);
                 btnNotFirstRT.localPosition = new Vector3(1680f, -199f);
                 break;
             case GameMatchType.CVC:
+                Destroy(cardAvatarImage[0].overrideSprite);
                 cardAvatarImage[0].overrideSprite = Sprite.Create(faceTexList[(AvatarBank.faceId - 1) * 7 + (int)GameStatus.currentAIEmotion],
                     new Rect(0.0f, 0.0f, faceTexList[(AvatarBank.faceId - 1) * 7 + (int)GameStatus.currentAIEmotion].width, faceTexList[(AvatarBank.faceId - 1) * 7 + (int)GameStatus.currentAIEmotion].height), new Vector2(0.5f, 0.5f));
                 btnCrossRT.localPosition = new Vector3(1680f, -139f);

@@ -819,9 +819,9 @@ public class GameStatus  {
 			
 			if(PlayerPrefs.HasKey("_currentChessId")){
 				AvatarBank.chessId	= PlayerPrefs.GetInt("_currentChessId");
-				if(AvatarBank.faceId == 0)
+				if(AvatarBank.chessId == 0)
 				{
-					AvatarBank.faceId = 1;
+					AvatarBank.chessId = 1;
 				}
 			}
 		}catch{}

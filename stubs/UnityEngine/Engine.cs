@@ -49,6 +49,7 @@ namespace UnityEngine
 		public Transform transform { get { return gameObject.transform; } }
 		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
 		public static void Destroy(GameObject obj) { obj.destroyed = true; }
+		public static void Destroy(Sprite obj) { } // a sprite holds no engine memory in this stand-in
 	}
 
 	public class Transform : Component
