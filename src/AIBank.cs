@@ -190,25 +190,25 @@ public class AIPack {
 	}
 
 	public void loadFromXml(string xmlStr){
-		XmlDocument xx = new XmlDocument();
-		xx.LoadXml(xmlStr);
-		int tmpSaveSlotVersion=int.Parse(xx.GetElementsByTagName("saveSlotVersion")[0].InnerText);
+		XmlDocument xmlDoc = new XmlDocument();
+		xmlDoc.LoadXml(xmlStr);
+		int tmpSaveSlotVersion=int.Parse(xmlDoc.GetElementsByTagName("saveSlotVersion")[0].InnerText);
 		if(tmpSaveSlotVersion==GameStatus.currentSaveSlotVersion){
-			exp=int.Parse(xx.GetElementsByTagName("exp")[0].InnerText);
-			score=int.Parse(xx.GetElementsByTagName("score")[0].InnerText);
+			exp=int.Parse(xmlDoc.GetElementsByTagName("exp")[0].InnerText);
+			score=int.Parse(xmlDoc.GetElementsByTagName("score")[0].InnerText);
 
-			growthPct=int.Parse(xx.GetElementsByTagName("growthPct")[0].InnerText);
+			growthPct=int.Parse(xmlDoc.GetElementsByTagName("growthPct")[0].InnerText);
 			
-			pvcCount=int.Parse(xx.GetElementsByTagName("pvcCount")[0].InnerText);
-			cvcCount=int.Parse(xx.GetElementsByTagName("cvcCount")[0].InnerText);
-			selfPlayCount=int.Parse(xx.GetElementsByTagName("selfPlayCount")[0].InnerText);
+			pvcCount=int.Parse(xmlDoc.GetElementsByTagName("pvcCount")[0].InnerText);
+			cvcCount=int.Parse(xmlDoc.GetElementsByTagName("cvcCount")[0].InnerText);
+			selfPlayCount=int.Parse(xmlDoc.GetElementsByTagName("selfPlayCount")[0].InnerText);
 
-			totalPlayTime=float.Parse(xx.GetElementsByTagName("totalPlayTime")[0].InnerText);
+			totalPlayTime=float.Parse(xmlDoc.GetElementsByTagName("totalPlayTime")[0].InnerText);
 
 
 			for(int i=1;i<=41;i++){
 				try{
-					skillBankList[i-1].loadFromXml(xx.GetElementsByTagName("skillList")[i-1].OuterXml);
+					skillBankList[i-1].loadFromXml(xmlDoc.GetElementsByTagName("skillList")[i-1].OuterXml);
 				}
 				catch{
 					Debug.Log("在第"+i+"系技能组的读取过程中发生了错误");

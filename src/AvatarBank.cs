@@ -126,17 +126,17 @@ public class AvatarBank {
 	}
 	public static void loadFromXml(string xmlStr){
 		int tmpSaveSlotVersion=1;
-		XmlDocument xx = new XmlDocument();
-		xx.LoadXml(xmlStr);
-		tmpSaveSlotVersion=int.Parse(xx.GetElementsByTagName("saveSlotVersion")[0].InnerText);
+		XmlDocument xmlDoc = new XmlDocument();
+		xmlDoc.LoadXml(xmlStr);
+		tmpSaveSlotVersion=int.Parse(xmlDoc.GetElementsByTagName("saveSlotVersion")[0].InnerText);
 		
 		if(tmpSaveSlotVersion==GameStatus.currentSaveSlotVersion){
 			try{
 				for(int i=0;i<8;i++){
-					hasGetSkin[i]=bool.Parse(xx.GetElementsByTagName("skin")[i].InnerText);
+					hasGetSkin[i]=bool.Parse(xmlDoc.GetElementsByTagName("skin")[i].InnerText);
 				}
 				for(int i=0;i<16;i++){
-					hasGetChess[i]=bool.Parse(xx.GetElementsByTagName("chess")[i].InnerText);
+					hasGetChess[i]=bool.Parse(xmlDoc.GetElementsByTagName("chess")[i].InnerText);
 				}
 				
 			}

@@ -281,15 +281,15 @@ public class MainGame : MonoBehaviour {
                     {
                         if (Input.mousePosition.x >= 40 && Input.mousePosition.x <= 680 && Input.mousePosition.y >= 40 && Input.mousePosition.y <= 680)
                         {
-                            for (int i1 = 1; i1 <= GameStatus.currentBoardSize; i1++)
+                            for (int i = 1; i <= GameStatus.currentBoardSize; i++)
                             {
-                                for (int j2 = 1; j2 <= GameStatus.currentBoardSize; j2++)
+                                for (int j = 1; j <= GameStatus.currentBoardSize; j++)
                                 {
-                                    if (Input.mousePosition.x >= 40 + (i1 - 1) * GameStatus.chessSize + 1 && Input.mousePosition.x <= 40 + i1 * GameStatus.chessSize &&
-                                        Input.mousePosition.y >= 40 + (j2 - 1) * GameStatus.chessSize + 1 && Input.mousePosition.y <= 40 + j2 * GameStatus.chessSize)
+                                    if (Input.mousePosition.x >= 40 + (i - 1) * GameStatus.chessSize + 1 && Input.mousePosition.x <= 40 + i * GameStatus.chessSize &&
+                                        Input.mousePosition.y >= 40 + (j - 1) * GameStatus.chessSize + 1 && Input.mousePosition.y <= 40 + j * GameStatus.chessSize)
                                     {
                                         GameStatus.startPointChoosed = true;
-                                        GameStatus.currentStartCord = new Vector2(i1, j2);
+                                        GameStatus.currentStartCord = new Vector2(i, j);
                                         GameStatus.currentStartPosition = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
                                         break;
                                     }
@@ -303,14 +303,14 @@ public class MainGame : MonoBehaviour {
                         {
                             if (Input.mousePosition.x >= 40 && Input.mousePosition.x <= 680 && Input.mousePosition.y >= 40 && Input.mousePosition.y <= 680)
                             {
-                                for (int k2 = 1; k2 <= GameStatus.currentBoardSize; k2++)
+                                for (int k = 1; k <= GameStatus.currentBoardSize; k++)
                                 {
-                                    for (int l2 = 1; l2 <= GameStatus.currentBoardSize; l2++)
+                                    for (int l = 1; l <= GameStatus.currentBoardSize; l++)
                                     {
-                                        if (Input.mousePosition.x >= 40 + (k2 - 1) * GameStatus.chessSize + 1 && Input.mousePosition.x <= 40 + k2 * GameStatus.chessSize &&
-                                            Input.mousePosition.y >= 40 + (l2 - 1) * GameStatus.chessSize + 1 && Input.mousePosition.y <= 40 + l2 * GameStatus.chessSize)
+                                        if (Input.mousePosition.x >= 40 + (k - 1) * GameStatus.chessSize + 1 && Input.mousePosition.x <= 40 + k * GameStatus.chessSize &&
+                                            Input.mousePosition.y >= 40 + (l - 1) * GameStatus.chessSize + 1 && Input.mousePosition.y <= 40 + l * GameStatus.chessSize)
                                         {
-                                            GameStatus.currentEndCord = new Vector2(k2, l2);
+                                            GameStatus.currentEndCord = new Vector2(k, l);
                                             GameStatus.currentEndPosition = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
                                             break;
                                         }
@@ -325,14 +325,14 @@ public class MainGame : MonoBehaviour {
                         {
                             if (Input.mousePosition.x >= 40 && Input.mousePosition.x <= 680 && Input.mousePosition.y >= 40 && Input.mousePosition.y <= 680)
                             {
-                                for (int l2 = 1; l2 <= GameStatus.currentBoardSize; l2++)
+                                for (int m = 1; m <= GameStatus.currentBoardSize; m++)
                                 {
-                                    for (int m2 = 1; m2 <= GameStatus.currentBoardSize; m2++)
+                                    for (int n = 1; n <= GameStatus.currentBoardSize; n++)
                                     {
-                                        if (Input.mousePosition.x >= 40 + (l2 - 1) * GameStatus.chessSize + 1 && Input.mousePosition.x <= 40 + l2 * GameStatus.chessSize &&
-                                            Input.mousePosition.y >= 40 + (m2 - 1) * GameStatus.chessSize + 1 && Input.mousePosition.y <= 40 + m2 * GameStatus.chessSize)
+                                        if (Input.mousePosition.x >= 40 + (m - 1) * GameStatus.chessSize + 1 && Input.mousePosition.x <= 40 + m * GameStatus.chessSize &&
+                                            Input.mousePosition.y >= 40 + (n - 1) * GameStatus.chessSize + 1 && Input.mousePosition.y <= 40 + n * GameStatus.chessSize)
                                         {
-                                            GameStatus.currentEndCord = new Vector2(l2, m2);
+                                            GameStatus.currentEndCord = new Vector2(m, n);
                                             GameStatus.currentEndPosition = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
                                             break;
                                         }

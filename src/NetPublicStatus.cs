@@ -395,13 +395,13 @@ public class NetPublicStatus : NetworkBehaviour
 	}
 
 	[Command]
-	public void CmdUploadValue (int a, int b, int c, int d, int e)
+	public void CmdUploadValue (int _x1, int _y1, int _x2, int _y2, int _winner)
 		{
-			x1 = a;
-			y1 = b;
-			x2 = c;
-			y2 = d;
-			winner = e;
+			x1 = _x1;
+			y1 = _y1;
+			x2 = _x2;
+			y2 = _y2;
+			winner = _winner;
 			currentPlayer = 1;
 		}
 

@@ -11,9 +11,9 @@ public class SentenceBank {
 	}
 
 	public static void loadFromXml(string xmlStr){
-		XmlDocument xx = new XmlDocument();
-		xx.LoadXml(xmlStr);
-		foreach(XmlNode node in xx.DocumentElement.ChildNodes){
+		XmlDocument xmlDoc = new XmlDocument();
+		xmlDoc.LoadXml(xmlStr);
+		foreach(XmlNode node in xmlDoc.DocumentElement.ChildNodes){
 			if(node is XmlElement){
 				pack.sentences[node.Name] = node.InnerText;
 			}

@@ -46,10 +46,10 @@ public class SkillBank {
 	}
 
 	public void loadFromXml(string xmlStr){
-		XmlDocument xx = new XmlDocument();
-		xx.LoadXml(xmlStr);
+		XmlDocument xmlDoc = new XmlDocument();
+		xmlDoc.LoadXml(xmlStr);
 		skillList.Clear();
-		foreach(XmlNode node in xx.GetElementsByTagName("skill")){
+		foreach(XmlNode node in xmlDoc.GetElementsByTagName("skill")){
 			ChildMatrixGroup cmg = new ChildMatrixGroup();
 			foreach(string cmStr in node.InnerText.Split(';')){
 				string[] nums = cmStr.Split(',');
