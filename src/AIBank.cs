@@ -65,10 +65,10 @@ public class AIPack {
 	public AIPack(){init();}
 	public int Rank{
 		get{
-			if(score>=600f){
+			if(score>=600){
 				return 7;
 			}else{
-				return (int)(score/100)+1;
+				return score/100+1;
 			
 			}
 		}

@@ -56,26 +56,22 @@ public class AvatarBank {
 	}
 	public static string CurrentSkinNameKey{
 		get{
-			string tmpStr="skinName_"+skinPre[faceId-1];
-			return tmpStr;
+			return "skinName_"+skinPre[faceId-1];
 		}
 	}
 	public static string CurrentSkinWordsKeyPre{
 		get{
-			string tmpStr="AIWords_"+skinPre[faceId-1];
-			return tmpStr;
+			return "AIWords_"+skinPre[faceId-1];
 		}
 	}
 	public static string CurrentChessNameKey{
 		get{
-			string tmpStr="chess_"+chessPre[chessId-1];
-			return tmpStr;
+			return "chess_"+chessPre[chessId-1];
 		}
 	}
 	public static string CurrentChessActionKey{
 		get{
-			string tmpStr="confirmAction_"+chessPre[chessId-1];
-			return tmpStr;
+			return "confirmAction_"+chessPre[chessId-1];
 		}
 	}
 
@@ -125,10 +121,9 @@ public class AvatarBank {
 		}
 	}
 	public static void loadFromXml(string xmlStr){
-		int tmpSaveSlotVersion=1;
 		XmlDocument xmlDoc = new XmlDocument();
 		xmlDoc.LoadXml(xmlStr);
-		tmpSaveSlotVersion=int.Parse(xmlDoc.GetElementsByTagName("saveSlotVersion")[0].InnerText);
+		int tmpSaveSlotVersion=int.Parse(xmlDoc.GetElementsByTagName("saveSlotVersion")[0].InnerText);
 		
 		if(tmpSaveSlotVersion==GameStatus.currentSaveSlotVersion){
 			try{

@@ -30,8 +30,8 @@ public class CanvasOfChessRoleBoard : MonoBehaviour
     private UnityEngine.UI.Text[] textLevelText = new UnityEngine.UI.Text[2];
     private UnityEngine.UI.Text[] textCPText = new UnityEngine.UI.Text[2];
     private UnityEngine.UI.Text[] textWordsText = new UnityEngine.UI.Text[2];
-    private RectTransform btnCrossRT = new RectTransform();
-    private RectTransform btnNotFirstRT = new RectTransform();
+    private RectTransform btnCrossRT;
+    private RectTransform btnNotFirstRT;
     // Start is called before the first frame update
     void Start()
     {

@@ -393,9 +393,7 @@ public class GameStatus  {
 			hasConfidenceToLose = true;
 			return AITurnStriveAction();
 		}
-		List<CordWithOrderValue> tempCWOVList = new List<CordWithOrderValue>();
-
-		tempCWOVList = MyMathf.checkNewSkill(mainMatrix);
+		List<CordWithOrderValue> tempCWOVList = MyMathf.checkNewSkill(mainMatrix);
 		if(tempCWOVList.Count > 0)
 		{
 			return AITurnMicroAction(tempCWOVList);
@@ -886,8 +884,7 @@ public struct enemyInfo
 	public string GetXMLString
 	{
 		get{
-			string returnStr = string.Empty;
-			returnStr = "<eI>";
+			string returnStr = "<eI>";
 			returnStr+="<v>"+bundleVersion+"</v>";
 			returnStr+="<t>"+lanRoleType+"</t>";
 			returnStr+="<l>"+level+"</l>";

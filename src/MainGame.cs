@@ -64,9 +64,7 @@ public class MainGame : MonoBehaviour {
         if (www != null && string.IsNullOrEmpty(www.error))
         {
 
-            string txt = string.Empty;
-
-            txt = www.text;
+            string txt = www.text;
 
             try
             {
