@@ -9,7 +9,7 @@ using System.Threading;
 using UnityEngine.Networking;
 using Xunit;
 
-// Issue: LAN game, robot against robot between two players on this machine
+// The LAN game: robot against robot between two players on this machine
 public class LanTests
 {
 	// a player: a process of the example, typed to through its standard input

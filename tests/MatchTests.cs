@@ -1,7 +1,7 @@
 using System.Text;
 using Xunit;
 
-// Issue: board model and learning robot, each job through MainGame as the example joins it
+// The matches and the learning robot, each through MainGame as the example joins it
 public class MatchTests
 {
 	[Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The rules that the jobs rest on: moves, winner, groups, skills
+// The rules that the matches rest on: moves, winner, groups, skills
 public class RuleTests
 {
 	static lineCord step(int x1, int y1, int x2, int y2)

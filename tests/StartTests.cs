@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issue: build, start and menus, through MainGame as the example joins it
+// The start and the menus, through MainGame as the example joins it
 public class StartTests
 {
 	[Fact]
